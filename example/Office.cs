@@ -28,6 +28,8 @@ public static class Office
     public static readonly string[] dropdowns = { "eventAdjective", "name", "jobTitle", "personality", "activityNum1",
         "activityNum2", "lifestyleAdjective", "jobTask", "leaveMethod", "recommendation" };
 
+    public static Dropdown Dropdown(string field) => (Dropdown)typeof(ReportManager).GetField(field + "DD").GetValue(report);
+
     /// <summary>Registers the scene as build index 0 and plays its first frame.</summary>
     public static void Open()
     {

@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 
 Office.introActive = !args.Contains("--no-intro");
 Office.audioON = !args.Contains("--mute");
@@ -33,7 +32,7 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
             break;
         case "pick" when rest.Split(' ') is [string name, string index]
                 && Office.dropdowns.Contains(name) && int.TryParse(index, out int value):
-            ((Dropdown)typeof(ReportManager).GetField(name + "DD").GetValue(Office.report)).value = value;
+            Office.Dropdown(name).value = value;
             Engine.Frame();
             break;
         case "restart":
@@ -85,10 +84,7 @@ static void Show(string action)
     if (gm.CurrentScreen == "Report" || gm.CurrentScreen == "FinalEmail")
     {
         foreach (string name in Office.dropdowns)
-        {
-            Dropdown dropdown = (Dropdown)typeof(ReportManager).GetField(name + "DD").GetValue(Office.report);
-            Console.WriteLine($"pick {name}: " + string.Join(" | ", dropdown.options.Select((o, i) => $"{i} {o.text}")));
-        }
+            Console.WriteLine($"pick {name}: " + string.Join(" | ", Office.Dropdown(name).options.Select((o, i) => $"{i} {o.text}")));
         Console.WriteLine("report: " + Office.report.reportText.text.Replace("\n", "/"));
         Console.WriteLine($"letter: {Office.report.finalEmail_img.sprite} \"{Office.report.finalEmail.text}\"");
     }

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in keeps one scene for the whole process.
@@ -26,7 +25,6 @@ public class JobTests
     static void Click(string name) => Engine.Click(Find(name));
     static AudioSource[] Music => gm.audioManager.GetComponents<AudioSource>();
     static string Playing => string.Join(" ", Music.Where(s => s.isPlaying).Select(s => s.clip));
-    static Dropdown Dropdown(string name) => (Dropdown)typeof(ReportManager).GetField(name + "DD").GetValue(Office.report);
 
     static void Light()
     {
@@ -168,16 +166,6 @@ public class JobTests
     }
 
     [Fact]
-    public void ObjectsCanBeClickedOnlyWhileTheLightIsOn()
-    {
-        NewGame();
-        Click("Mug");
-        Engine.Frame();
-        Assert.Empty(handler.collectedObjects);
-        Assert.Equal("", handler.ObjectName.text);
-    }
-
-    [Fact]
     public void SecondClickKeepsThePanelAndCollectsOnce()
     {
         NewGame();
@@ -263,10 +251,10 @@ public class JobTests
         Click("Degree");
         Click("Plane Ticket");
         Screen("Report");
-        Dropdown("name").value = 2;
-        Dropdown("activityNum2").value = 1;
+        Office.Dropdown("name").value = 2;
+        Office.Dropdown("activityNum2").value = 1;
         Engine.Frame();
-        Assert.Equal(new[] { "[NAME]", "Employee #14182610", "Salma “Salma” van Wyk" }, Dropdown("name").options.Select(o => o.text));
+        Assert.Equal(new[] { "[NAME]", "Employee #14182610", "Salma “Salma” van Wyk" }, Office.Dropdown("name").options.Select(o => o.text));
         Assert.Equal("Salma “Salma” van Wyk", Office.report.nameText.text);
         Assert.Contains("disappearance of Salma “Salma” van Wyk. ", Office.report.reportText.text);
         Assert.Contains("She enjoyed [ACTIVITY_#1] and travelling to Italy. ", Office.report.reportText.text);
@@ -276,9 +264,9 @@ public class JobTests
     public void WithNoClueADropdownKeepsItsPlaceholder()
     {
         NewGame();
-        Dropdown("jobTitle").value = 3;
+        Office.Dropdown("jobTitle").value = 3;
         Engine.Frame();
-        Assert.Equal("[JOB_TITLE]", Assert.Single(Dropdown("jobTitle").options).text);
+        Assert.Equal("[JOB_TITLE]", Assert.Single(Office.Dropdown("jobTitle").options).text);
         Assert.Contains(" as an [JOB_TITLE] and", Office.report.reportText.text);
     }
 
@@ -288,10 +276,10 @@ public class JobTests
         NewGame();
         Light();
         Click("Scratch Marks");
-        Assert.Equal(4, Dropdown("eventAdjective").options.Count);
-        Assert.Equal("Werewolf", Dropdown("jobTitle").options[1].text);
-        Assert.Equal("howling at the moon", Dropdown("activityNum1").options[1].text);
-        Assert.Equal("werewolf", Dropdown("lifestyleAdjective").options[1].text);
+        Assert.Equal(4, Office.Dropdown("eventAdjective").options.Count);
+        Assert.Equal("Werewolf", Office.Dropdown("jobTitle").options[1].text);
+        Assert.Equal("howling at the moon", Office.Dropdown("activityNum1").options[1].text);
+        Assert.Equal("werewolf", Office.Dropdown("lifestyleAdjective").options[1].text);
     }
 
     [Fact]
@@ -303,10 +291,10 @@ public class JobTests
         Screen("FinalEmail");
         Assert.Equal("", Office.report.finalEmail.text);
         Assert.Same(Office.report.finalEmail_bad, Office.report.finalEmail_img.sprite);
-        Dropdown("eventAdjective").value = 1;
+        Office.Dropdown("eventAdjective").value = 1;
         Engine.Frame();
         Assert.Same(Office.report.finalEmail_good, Office.report.finalEmail_img.sprite);
-        Dropdown("eventAdjective").value = 2;
+        Office.Dropdown("eventAdjective").value = 2;
         Engine.Frame();
         Assert.Same(Office.report.finalEmail_bad, Office.report.finalEmail_img.sprite);
     }
@@ -351,7 +339,7 @@ public class JobTests
     }
 
     [Fact]
-    public void ClickMovesTheAgentAndMarkerToTheObject()
+    public void ClickInTheDarkMovesTheAgentAndMarkerButCollectsNothing()
     {
         NewGame();
         Click("Phone");
@@ -359,6 +347,9 @@ public class JobTests
         Assert.Equal(phone, Office.marker.agent.destination);
         Assert.Equal(phone, Office.marker.transform.position);
         Assert.Contains(phone.ToString(), Engine.log);
+        Engine.Frame();
+        Assert.Empty(handler.collectedObjects);
+        Assert.Equal("", handler.ObjectName.text);
     }
 
     [Fact]
