@@ -60,8 +60,10 @@ static string Angles(UnityEngine.Quaternion r)
 {
     System.Numerics.Matrix4x4 m = System.Numerics.Matrix4x4.CreateFromQuaternion(new System.Numerics.Quaternion(r.x, r.y, r.z, r.w));
     double degrees = 180 / Math.PI;
+    // Pointing straight up or down, yaw and roll turn about one axis: it is all shown as roll.
+    bool upright = Math.Abs(m.M32) > 0.9999f;
     return string.Format(CultureInfo.InvariantCulture, "({0:F0}, {1:F0}, {2:F0})", Math.Asin(Math.Clamp(-m.M32, -1, 1)) * degrees + 0,
-        Math.Atan2(m.M31, m.M33) * degrees, Math.Atan2(m.M12, m.M22) * degrees);
+        upright ? 0 : Math.Atan2(m.M31, m.M33) * degrees, (upright ? Math.Atan2(-m.M32 * m.M13, m.M11) : Math.Atan2(m.M12, m.M22)) * degrees);
 }
 
 static void Show(string action)

@@ -49,11 +49,11 @@ public class ChickenController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs on any destroy, including a scene reload, so chickenDinner and its Rigidbody must still
-    /// exist then.
+    /// Runs on any destroy, including a scene reload or quit, when chickenDinner may already be gone.
     /// </summary>
     void OnDestroy()
     {
+        if (chickenDinner == null) return;
         chickenDinner.transform.position = gameObject.transform.position;
         chickenDinner.GetComponent<Rigidbody>().useGravity = true;
     }

@@ -59,13 +59,11 @@ public class ObjectHandler : MonoBehaviour {
 	void Update () {
         int speed = 100;
         if (CupboardLeftDoor_clicked) {
-            // The negative max step makes RotateTowards turn away from the given rotation rather
-            // than toward it.
-            CupboardLeftDoor.transform.rotation = Quaternion.RotateTowards(CupboardLeftDoor.transform.rotation, Quaternion.Euler(-90, 0, 97), -speed * Time.deltaTime);
+            CupboardLeftDoor.transform.rotation = Quaternion.RotateTowards(CupboardLeftDoor.transform.rotation, Quaternion.Euler(-90, 0, 97), speed * Time.deltaTime);
         }
         if (CupboardRightDoor_clicked)
         {
-            CupboardRightDoor.transform.rotation = Quaternion.RotateTowards(CupboardRightDoor.transform.rotation, Quaternion.Euler(-90, 0, -142), -speed * Time.deltaTime);
+            CupboardRightDoor.transform.rotation = Quaternion.RotateTowards(CupboardRightDoor.transform.rotation, Quaternion.Euler(-90, 0, -142), speed * Time.deltaTime);
         }
         if (SideTableDoor_clicked)
         {
@@ -107,8 +105,6 @@ public class ObjectHandler : MonoBehaviour {
             }
             if (revealCounter > textTimer + 2f)
             {
-                // Counter resets only when fully revealed; clicking mid-reveal continues from the
-                // current count.
                 revealCounter = 0;
                 ObjectDescription.text = selectedObject.obj_base + "\n " + selectedObject.obj_line1 + "\n " + selectedObject.obj_line2 + "\n " + selectedObject.obj_line3;
                 textRevealed = true;
@@ -151,9 +147,10 @@ public class ObjectHandler : MonoBehaviour {
                     chicken.transform.position = chickenspawn.position;
                 }
                 ObjectInfo newObject = hit.transform.gameObject.GetComponent<ObjectInfo>();
-		// Clears the panel only when switching objects; re-clicking the same one replays the
-		// reveal without blanking it.
+		// Clears the panel and restarts the reveal only when switching objects; re-clicking the
+		// same one replays the reveal without blanking it.
 		if(newObject != selectedObject){
+                    revealCounter = 0;
                     ObjectName.text = string.Empty;
                     ObjectDescription.text = string.Empty;
                     ObjectImage.sprite = null;
@@ -167,17 +164,15 @@ public class ObjectHandler : MonoBehaviour {
                 line1Revealed = false;
                 line2Revealed = false;
                 line3Revealed = false;
-                // Collects each GameObject once; the four lists stay index-aligned. An object
-                // without ObjectInfo throws here on its first click, after its hit object was
-                // added.
-                if (!collectedObjects.Contains(hit.transform.gameObject))
+                // Collects each GameObject with an ObjectInfo once; the four lists stay index-aligned.
+                if (newObject != null && !collectedObjects.Contains(hit.transform.gameObject))
                 {
                     collectedObjects.Add(hit.transform.gameObject);
                     collectedObjectsName.Add(newObject.obj_name);
                     collectedObjectsDescription.Add(newObject.obj_base);
                     collectedObjectsVerb.Add(newObject.obj_verb);
                 }
-                else
+                else if (newObject != null)
                 {
 
                     Debug.Log("Already collected this object");

@@ -127,7 +127,7 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) =>
             new Quaternion(Numerics.Quaternion.CreateFromYawPitchRoll(y * Deg2Rad, x * Deg2Rad, z * Deg2Rad));
 
-        /// <summary>Turns from toward to by at most maxDegreesDelta; a negative step turns away.</summary>
+        /// <summary>Turns from toward to by at most maxDegreesDelta.</summary>
         public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
         {
             float dot = Math.Min(Math.Abs(Numerics.Quaternion.Dot(from.Value, to.Value)), 1);

@@ -185,12 +185,14 @@ public class JobTests
     }
 
     [Fact]
-    public void FloorSendsTheAgentToItsFixedPoint()
+    public void FloorSendsTheAgentToItsFixedPointAndIsNotCollected()
     {
         NewGame();
         Light();
         Click("Floor");
         Assert.Equal(new Vector3(9, 0, 3.2f), handler.agent.destination);
+        Assert.Empty(handler.collectedObjects);
+        Assert.DoesNotContain(Engine.log, line => line.Contains("Exception"));
     }
 
     [Fact]
