@@ -87,8 +87,8 @@ public class GameManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         if (introActive) {
-			// Dial-up starts once the first countdown passes below zero; after that only
-			// timeToEmail counts down.
+			// Dial-up starts once the first countdown passes below zero; only then does
+			// timeToEmail count down.
 			if(timeToDialUp < 0 && !GameStarted){
 	        sfx_audio.clip = dialUp;
                 GameStarted = true;
@@ -97,8 +97,8 @@ public class GameManager : MonoBehaviour {
 			else if(!EmailActive){
 				timeToDialUp -= Time.deltaTime;
 
-                // This branch runs only before GameStarted, while timeToEmail is still above 3, so
-                // the fade never applies.
+                // This branch goes on after the dial-up starts, so the dial-up fades out over the
+                // last 3 seconds of timeToEmail.
                 if (timeToEmail < 3) {
                     // Time.deltaTime cancels out, so this is timeToEmail / 3, e.g. 1.5 seconds
                     // left gives volume 0.5.

@@ -82,8 +82,8 @@ public class ReportManager : MonoBehaviour
         RefreshShownOptions();
         // The report is rebuilt every frame from the caption Text of each dropdown, so whatever a
         // dropdown currently shows, including a placeholder like "[NAME]", goes straight into the
-        // report. The job task phrases carry their own leading space because reportText11 is
-        // joined to the name with no separator.
+        // report. The job task phrases carry their own leading space because they follow the
+        // name with no separator.
         wholeReport = reportText1 + newLine + newLine +
             reportText2 + eventAdjectiveText.text + reportText3 + nameText.text + ". " + newLine + newLine +
             nameText.text + reportText4 + jobTitleText.text + reportText5 + personalityText.text + reportText6 + newLine + newLine +
