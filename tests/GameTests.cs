@@ -5,8 +5,8 @@ using Xunit;
 // The engine stand-in keeps one scene for the whole process.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job of shared/JOBS.md, played through the scene that the start builds.</summary>
-public class JobTests
+/// <summary>What the game does, played through the scene that the start builds.</summary>
+public class GameTests
 {
     static GameManager gm => Office.gm;
     static ObjectHandler handler => Office.handler;
