@@ -360,7 +360,7 @@ public class GameTests
         NewGame();
         Office.marker.agent.destination = new Vector3(7, 0, 0);
         Engine.Run(1f);
-        Assert.Equal(3.5f, Office.potBot.anim.GetFloat("velocity"), 0.01f);
+        Assert.Equal(Office.marker.agent.speed, Office.potBot.anim.GetFloat("velocity"), 0.01f);
         Engine.Run(1.5f);
         Assert.Equal(0, Office.potBot.anim.GetFloat("velocity"));
     }
